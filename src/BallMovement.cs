@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class BallMovement : MonoBehaviour
+{
+    private Rigidbody rb;
+    public int Speed;
+
+    void Start()
+    {
+        rb = GetComponent<Rigidbody>();
+    }
+
+    void Update()
+    {
+        float H = 0f;
+
+        // Each press hops 2.5 units toward the other side of x = 0. At exactly 0 this branch wins,
+        // so the ball moves right.
+        if (Input.GetKeyDown(KeyCode.Space) && gameObject.transform.position.x <= 0)
+        {
+            H = 2.5f;
+            Vector3 leftright = new Vector3(H, 0, 0);
+            gameObject.transform.Translate(leftright);
+        }
+        else if (Input.GetKeyDown(KeyCode.Space) && gameObject.transform.position.x >= 0)
+        {
+            H = -2.5f;
+            Vector3 leftright = new Vector3(H, 0, 0);
+            gameObject.transform.Translate(leftright);
+        }
+
+
+
+        if (Input.touchCount == 1 && gameObject.transform.position.x <= 0)
+        {
+            // Only the Began phase of a one-finger touch hops, so holding does not repeat.
+            if (Input.GetTouch(0).phase == TouchPhase.Began)
+            {
+                H = 2.5f;
+                Vector3 leftright = new Vector3(H, 0, 0);
+                gameObject.transform.Translate(leftright);
+            }
+        }
+        else if (Input.touchCount == 1 && gameObject.transform.position.x >= 0)
+        {
+            if (Input.GetTouch(0).phase == TouchPhase.Began)
+            {
+                H = -2.5f;
+                Vector3 leftright = new Vector3(H, 0, 0);
+                gameObject.transform.Translate(leftright);
+            }
+        }
+
+        Vector3 forward = new Vector3(0, 0, 1);
+
+        // Moves Speed units per second, whatever the frame rate.
+        transform.Translate(forward * Speed * Time.deltaTime);
+    }
+}
