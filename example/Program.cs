@@ -38,9 +38,10 @@ public static class Program
         collision.movement = ball.AddComponent<BallMovement>();
         collision.movement.Speed = 10;
         // The hit, coin and move sounds, in that order.
-        ball.AddComponent<AudioSource>();
-        ball.AddComponent<AudioSource>();
-        ball.AddComponent<AudioSource>();
+        for (int i = 0; i < 3; i++)
+        {
+            ball.AddComponent<AudioSource>();
+        }
         collision.trail = ball.AddComponent<TrailRenderer>();
         collision.scoreText = new GameObject("Score").AddComponent<Text>();
         collision.HighscoreText = new GameObject("Highscore").AddComponent<Text>();
@@ -58,7 +59,7 @@ public static class Program
         new GameObject("Road").AddComponent<spawn>().tilePrefabs = new[] { Prefab("Tile") };
     }
 
-    // There is no asset store: prefabs wait far below the road.
+    // Prefabs wait far below the road.
     static GameObject Prefab(string tag) => new GameObject(tag) { tag = tag, transform = { position = new(0, -1000, 0) } };
 
     // Frames of 1/60 s, one at least.
@@ -91,15 +92,13 @@ public static class Program
             {
                 buttons[line]();
             }
-            else if (!(line.StartsWith("wait ") && float.TryParse(line[5..], out seconds)))
+            else if (line.StartsWith("wait "))
             {
-                Console.WriteLine("Commands: space, tap, wait S, or a button's name");
-                continue;
+                float.TryParse(line[5..], out seconds);
             }
             Run(seconds);
-            var position = Ball?.transform.position;
-            var texts = Ball == null ? "" : $"Ball x {position?.x:0.##} z {position?.z:0.##}  {Ball.scoreText.text}  {Ball.HighscoreText.text}  {Ball.coinsText.text}";
-            Console.WriteLine((texts.Trim() + (panel.activeSelf ? "  Buttons: " + string.Join(", ", buttons.Keys) : "")).Trim());
+            var texts = Ball is { } ball ? $"Ball x {ball.transform.position.x:0.##} z {ball.transform.position.z:0.##}  {ball.scoreText.text}  {ball.HighscoreText.text}  {ball.coinsText.text}  " : "";
+            Console.WriteLine((texts + (panel.activeSelf ? "Buttons: " + string.Join(", ", buttons.Keys) : "")).Trim());
         }
     }
 }

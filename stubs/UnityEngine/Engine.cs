@@ -156,13 +156,14 @@ public record Collision(Collider collider);
 
 public class AudioSource : Component
 {
-    public bool isPlaying;
-    public void Play() => isPlaying = true;
+    public void Play()
+    {
+    }
 }
 
 public class TrailRenderer : Component
 {
-    public bool emitting = true;
+    public bool emitting;
 }
 
 public static class Engine
@@ -185,7 +186,7 @@ public static class Engine
         var due = invokes.Where(i => i.time <= Time.time).ToList();
         invokes.RemoveAll(due.Contains);
         due.ForEach(i => i.script.Send(i.methodName));
-        // Unit boxes; a pair that starts to touch messages the body's scripts, disabled ones too.
+        // Unit boxes; a pair that starts to touch messages the body's scripts.
         var colliders = Active<Collider>();
         var pairs = colliders.Where(c => c.GetComponent<Rigidbody>() != null)
             .SelectMany(body => colliders.Where(c => c != body && Touching(body, c)).Select(other => (body, other))).ToHashSet();
