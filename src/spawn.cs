@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class spawn : MonoBehaviour
@@ -8,6 +9,7 @@ public class spawn : MonoBehaviour
     private float spawnZ = 15.0f;
     private float tileLength = 40.0f;
     private int tilesOnScreen = 10;
+    private Queue<GameObject> activeTiles = new Queue<GameObject>();
 
     // Start is called before the first frame update
     void Start()
@@ -28,6 +30,11 @@ public class spawn : MonoBehaviour
         if (playerTransform.position.z > spawnZ - (tilesOnScreen * (tileLength)))
         {
             spawnTile();
+            // Past eleven tiles, the oldest is a tile behind the player.
+            if (activeTiles.Count > tilesOnScreen + 1)
+            {
+                Destroy(activeTiles.Dequeue());
+            }
         }
     }
 
@@ -39,5 +46,6 @@ public class spawn : MonoBehaviour
         // Tiles sit end to end along z at x = 0, 40 units apart, starting at z = 15.
         go.transform.position = Vector3.forward * spawnZ;
         spawnZ = spawnZ + tileLength;
+        activeTiles.Enqueue(go);
     }
 }

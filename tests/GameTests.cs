@@ -108,9 +108,11 @@ public class GameTests
     }
 
     [Fact]
-    public void RoadLaysTilesAheadOfTheBall()
+    public void RoadLaysTilesAheadOfTheBallAndDropsPassedOnes()
     {
         Run(1.55f);
-        Assert.Equal(Enumerable.Range(0, 11).Select(i => 15f + 40 * i), Clones("Tile").Select(t => t.transform.position.z));
+        Ball.transform.position = Vector3.forward * 56;
+        Run(0);
+        Assert.Equal(Enumerable.Range(1, 11).Select(i => 15f + 40 * i), Clones("Tile").Select(t => t.transform.position.z));
     }
 }

@@ -73,6 +73,8 @@ public class Object
         clone.transform.position = position ?? original.transform.position;
         return clone;
     }
+
+    public static void Destroy(GameObject obj) => Engine.objects.Remove(obj);
 }
 
 public class GameObject : Object
