@@ -12,21 +12,15 @@ public class BallMovement : MonoBehaviour
 
     void Update()
     {
-        float H = 0f;
-
         // Each press hops 2.5 units toward the other side of x = 0. At exactly 0 this branch wins,
         // so the ball moves right.
         if (Input.GetKeyDown(KeyCode.Space) && gameObject.transform.position.x <= 0)
         {
-            H = 2.5f;
-            Vector3 leftright = new Vector3(H, 0, 0);
-            gameObject.transform.Translate(leftright);
+            gameObject.transform.Translate(new Vector3(2.5f, 0, 0));
         }
         else if (Input.GetKeyDown(KeyCode.Space) && gameObject.transform.position.x >= 0)
         {
-            H = -2.5f;
-            Vector3 leftright = new Vector3(H, 0, 0);
-            gameObject.transform.Translate(leftright);
+            gameObject.transform.Translate(new Vector3(-2.5f, 0, 0));
         }
 
 
@@ -36,24 +30,18 @@ public class BallMovement : MonoBehaviour
             // Only the Began phase of a one-finger touch hops, so holding does not repeat.
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                H = 2.5f;
-                Vector3 leftright = new Vector3(H, 0, 0);
-                gameObject.transform.Translate(leftright);
+                gameObject.transform.Translate(new Vector3(2.5f, 0, 0));
             }
         }
         else if (Input.touchCount == 1 && gameObject.transform.position.x >= 0)
         {
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                H = -2.5f;
-                Vector3 leftright = new Vector3(H, 0, 0);
-                gameObject.transform.Translate(leftright);
+                gameObject.transform.Translate(new Vector3(-2.5f, 0, 0));
             }
         }
 
-        Vector3 forward = new Vector3(0, 0, 1);
-
         // Moves Speed units per second, whatever the frame rate.
-        transform.Translate(forward * Speed * Time.deltaTime);
+        transform.Translate(Vector3.forward * Speed * Time.deltaTime);
     }
 }
