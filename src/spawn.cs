@@ -41,7 +41,7 @@ public class spawn : MonoBehaviour
     private void spawnTile(int prefabIndex = -1)
     {
         GameObject go;
-        go = Instantiate(tilePrefabs[Random.Range(0, tilePrefabs.GetLength(0))]) as GameObject;
+        go = Instantiate(tilePrefabs[Random.Range(0, tilePrefabs.GetLength(0))]);
         go.transform.SetParent(transform);
         // Tiles sit end to end along z at x = 0, 40 units apart, starting at z = 15.
         go.transform.position = Vector3.forward * spawnZ;
