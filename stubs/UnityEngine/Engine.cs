@@ -172,7 +172,7 @@ public static class Engine
 {
     public static List<GameObject> objects = new();
     public static List<(MonoBehaviour script, string methodName, float time)> invokes = new();
-    static HashSet<MonoBehaviour> started = new();
+    internal static HashSet<MonoBehaviour> started = new();
     static HashSet<(Collider, Collider)> touching = new();
 
     static List<T> Active<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<T>()).ToList();

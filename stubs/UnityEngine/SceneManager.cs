@@ -12,6 +12,7 @@ public static class SceneManager
     {
         Engine.objects.Clear();
         Engine.invokes.Clear();
+        Engine.started.Clear();
         scenes[sceneName]();
     }
 }
